@@ -478,11 +478,11 @@ namespace Ixlelin.UserPanel
                     {
                         myComponent = new WebDateBox();
 				    }
-                    else if (oVRow.getValue("CDF_CODE") == "L")
+                    else if (oVRow.getValue("CDF_TP_CODE") == "L")
 				    {
                         myComponent = new WebCheckBox();
 				    }
-                    else if (oVRow.getValue("CDF_CODE") == "N")
+                    else if (oVRow.getValue("CDF_TP_CODE") == "N")
 				    {
                         myComponent = new WebFloatBox();
 				    }else

@@ -1,0 +1,20 @@
+using System;
+using Dot.StreamObject;
+
+namespace Ixlelin.Entity
+{
+    /// <summary>
+    /// One CENTERM row. The work centre; key: CTR_CODE.
+    /// </summary>
+    public class CENTERMEntity : EntityObject
+    {
+        private string _CTR_CODE = "";
+        [AttributeMapping(TableName = "CENTERM",
+            ColumnName = "CTR_CODE")]
+        public string CTR_CODE
+        {
+            get { return _CTR_CODE; }
+            set { _CTR_CODE = value; }
+        }
+    }
+}
