@@ -142,6 +142,9 @@ namespace Ixlelin.Framework.UI
             var statement = new ZZSQLStatement { Trans = Trans, UID_CODE = UID_CODE };
             statement.Process(USQL_CODE);
             ZZQLite query = statement.oZZQLite;
+            _Rows.XDeclareStart();
+            foreach (AttributeMapping mapping in query.AttributeMappings) _Rows.XDeclare(mapping);
+            _Rows.XDeclareFinal();
             var live = XLiveManagement.getInstance();
             live.DbName = DbName;
             string user = live[_LiveBlock].getValue("LOGON_ID");
@@ -158,9 +161,6 @@ namespace Ixlelin.Framework.UI
             var rows = new QueryRows(Trans) { CommandText = query.SQLStatement };
             rows.Open();
             var column = new ZZCOLUMN { Trans = Trans };
-            _Rows.XDeclareStart();
-            foreach (AttributeMapping mapping in query.AttributeMappings) _Rows.XDeclare(mapping);
-            _Rows.XDeclareFinal();
             for (; !rows.EOF; rows.MoveNext())
             {
                 _Rows.AddNew();
