@@ -17,10 +17,12 @@ namespace Ixlelin.Framework
             return Convert.ToBase64String(Encoding.UTF8.GetBytes(text));
         }
 
+        private static readonly string _DbName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ConfigurationManager.AppSettings["DbName"] ?? "");
+
         /// <summary>The database file of the site's setting DbName, relative to the site's folder.</summary>
         public static string DbName()
         {
-            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ConfigurationManager.AppSettings["DbName"] ?? "");
+            return _DbName;
         }
 
         /// <summary>The current request's value of that name; "" when absent.</summary>
