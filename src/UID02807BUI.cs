@@ -74,9 +74,9 @@ namespace Ixlelin.UserPanel
                     _XEventArgs.Data["LOOKUP_DATA"] = _UID02807BV.ZZLookup;
                     _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "MO_DT";
                     _UID02807BV.ZZPanels["UID02807B", "lookup"] = _UID02807BV.ZZLookup;
-                    // The panel column here is set to the lookup text, not to "MO_DT". ACTIVETAB
-                    // later reads that value back as ZZWebOption.
-                    _UID02807BV.ZZPanels["UID02807B", "column"] = _UID02807BV.ZZLookup;
+                    // The panel column is the column looked up, which ACTIVETAB later reads back as
+                    // ZZWebOption.
+                    _UID02807BV.ZZPanels["UID02807B", "column"] = "MO_DT";
                 }
             }
             else if (cDefined_Code == "PICKUP")

@@ -94,9 +94,13 @@ namespace UID02807B.Tests
         public void AddTwoLinesFromTheForm()
         {
             Page("ZZLiveBlock=DEMO&UID02807A.XMO_NO=MO-1");
-            Assert.Equal("ADDNEW", Box(Post("DEMO", "ADDNEW", "ADDNEW", "VIEW", "Txt_MORDTLM_MO_NO=MO-1"), "ZZVIEW_STATUS_CODE"));
+            Assert.Contains("name=\"Txt_MORDTLM_CTR_CODE\" value=\"\" size=\"8\" readonly", Page("ZZLiveBlock=DEMO"));
+            string page = Post("DEMO", "ADDNEW", "ADDNEW", "VIEW", "Txt_MORDTLM_MO_NO=MO-1");
+            Assert.Equal("ADDNEW", Box(page, "ZZVIEW_STATUS_CODE"));
+            Assert.Contains("name=\"Txt_MORDTLM_CTR_CODE\" value=\"\" size=\"8\" data-add", page);
+            Assert.Contains("name=\"Txt_MORDTLM_MO_NO\" value=\"MO-1\" size=\"12\" readonly", page);
 
-            string page = Post("DEMO", "SAVE", "VIEW", "ADDNEW", Line);
+            page = Post("DEMO", "SAVE", "VIEW", "ADDNEW", Line);
             Assert.Equal("Quantity: DataMiss", Messages(page));
             Assert.Equal("ADDNEW|WC1|2026-12-20", Box(page, "ZZVIEW_STATUS_CODE") + "|" + Box(page, "Txt_MORDTLM_CTR_CODE") + "|" + Box(page, "Txt_MORDTLM_MO_REQ_DATE"));
             Assert.Equal("0", TestDb.Scalar(db, "SELECT COUNT(*) FROM MORDTLM"));
@@ -125,7 +129,10 @@ namespace UID02807B.Tests
             Assert.Equal("VIEW|8|DEMO", Box(page, "ZZVIEW_STATUS_CODE") + "|" + Box(page, "Txt_MORDTLM_MO_REQ_QTY") + "|" + Regex.Match(page, "id=\"Txt_MORDTLM_UZCHG_USER\">(\\w*)").Groups[1].Value);
             Assert.Equal("1", TestDb.Scalar(db, "SELECT COUNT(*) FROM MORDTLM WHERE MO_DT = '00000001' AND ITEM_NO = 'B' AND MO_REQ_QTY = 8"));
 
-            Assert.Equal("00000001", Box(Post("DEMO", "LOOKUP", "VIEW", "VIEW", "Txt_Quick_Field=MORDTLM.MO_DT", "Txt_Quick_Lookup=01"), "Txt_MORDTLM_MO_DT"));
+            Assert.Equal("00000001", Box(Post("DEMO", "LOOKUP", "VIEW", "VIEW", "Txt_Quick_Field=", "Txt_Quick_Lookup=01"), "Txt_MORDTLM_MO_DT"));
+            page = Page("ZZLiveBlock=DEMO");
+            Assert.Contains(Key("00000001"), page);
+            Assert.DoesNotContain(Key("00000002"), page);
             Assert.Equal("00000002", Box(Post("DEMO", "LOOKUP", "VIEW", "VIEW", "Txt_Quick_Field=ZZLOOKUP_ANY_COLUMN", "Txt_Quick_Lookup=02"), "Txt_MORDTLM_MO_DT"));
             page = Page("ZZLiveBlock=DEMO");
             Assert.Contains(Key("00000002"), page);
@@ -146,7 +153,7 @@ namespace UID02807B.Tests
             Assert.Contains("Wxf_PAGE.value=2;ZZEvent('','VIEW')", page);
 
             page = Post("DEMO", "", "VIEW", "VIEW", "Wxf_PAGE=2");
-            Assert.Equal(1, Regex.Matches(page, "<tr( class=\"current\")?><td><a").Count);
+            Assert.Single(Regex.Matches(page, "<tr( class=\"current\")?><td><a"));
             Assert.Equal("2", Box(page, "Wxf_PAGE"));
         }
 
