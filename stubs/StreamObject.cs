@@ -194,7 +194,6 @@ namespace Dot.StreamObject
             if (value == null || value is DBNull) return type == typeof(string) ? "" : Activator.CreateInstance(type);
             if (type == typeof(DateTime))
                 return value is DateTime ? value : DateTime.Parse(Convert.ToString(value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
-            if (type == typeof(string) && value is DateTime) return ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
             return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
         }
 
