@@ -41,10 +41,15 @@ namespace Ixlelin.Framework.UI
 
         internal virtual void Render(HtmlTextWriter writer, string viewStatus)
         {
-            var statuses = STATUS_CODE.Split(',');
             writer.Write("<input type=\"" + (Hidden ? "hidden" : InputType) + "\" name=\"" + Encode(Name) + "\" value=\"" + Encode(Text) + "\""
-                + (Length > 0 ? " size=\"" + Length + "\"" : "") + Attributes
-                + (statuses.Contains(viewStatus) ? "" : " readonly") + (statuses.Contains("ADDNEW") ? " data-add" : "") + ">");
+                + (Length > 0 ? " size=\"" + Length + "\"" : "") + Attributes + Editing(viewStatus) + ">");
+        }
+
+        /// <summary>Read-only unless the view status is named; data-add marks a box that a new line starts empty.</summary>
+        protected string Editing(string viewStatus)
+        {
+            var statuses = STATUS_CODE.Split(',');
+            return (statuses.Contains(viewStatus) ? "" : " readonly") + (statuses.Contains("ADDNEW") ? " data-add" : "");
         }
 
         protected virtual string InputType
@@ -114,8 +119,7 @@ namespace Ixlelin.Framework.UI
         internal override void Render(HtmlTextWriter writer, string viewStatus)
         {
             if (Hidden) { base.Render(writer, viewStatus); return; }
-            writer.Write("<textarea name=\"" + Encode(Name) + "\" cols=\"" + Length + "\"" + (STATUS_CODE.Split(',').Contains(viewStatus) ? "" : " readonly")
-                + (STATUS_CODE.Split(',').Contains("ADDNEW") ? " data-add" : "") + ">" + HttpUtility.HtmlEncode(Text) + "</textarea>");
+            writer.Write("<textarea name=\"" + Encode(Name) + "\" cols=\"" + Length + "\"" + Editing(viewStatus) + ">" + HttpUtility.HtmlEncode(Text) + "</textarea>");
         }
     }
 
