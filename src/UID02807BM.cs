@@ -357,9 +357,8 @@ namespace Ixlelin.UserPanel
 
             QueryRows oResult = new QueryRows(this.Trans);
             oResult.CommandText = oZZQLite.SQLStatement;
-            // The reader's own Top is fixed at 10, independent of the Restrict set on the
-            // statement.
-            oResult.Top = 10;
+            // The reader reads as many rows as the statement is limited to.
+            oResult.Top = objEventArgs.Top + 1;
             oResult.Open();
 
             Wxf oWxf = new Wxf();

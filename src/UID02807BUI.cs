@@ -281,8 +281,8 @@ namespace Ixlelin.UserPanel
             }
             catch (LogisticException Exc)
             {
-                // Business exceptions are shown to the user. Other exceptions are only traced, so
-                // the page shows no message for them.
+                // Business exceptions are shown to the user. Other exceptions are shown with their
+                // own message, below.
                 _UID02807BV.Exceptions.Add(Exc);
                 ZZTrace.Error(ZFILE_NAME, Exc);
                 try
@@ -298,6 +298,7 @@ namespace Ixlelin.UserPanel
             }
             catch (Exception e)
             {
+                _UID02807BV.Exceptions.Add(new LogisticException("UID02807B", e.Message, ""));
                 ZZTrace.Error(ZFILE_NAME, e);
                 try
                 {

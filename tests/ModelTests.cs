@@ -184,7 +184,7 @@ namespace UID02807B.Tests
             args.Data["V1"] = "MO-1";
             Wxf rows = Run(m => m.Search(args, new UID02807BE())).Wxf;
 
-            Assert.Equal(10, rows.Count);
+            Assert.Equal(11, rows.Count);
             Assert.Equal("MO-1|00000002|Bolt", rows[0, "MO_NO"] + "|" + rows[0, "MO_DT"] + "|" + rows[0, "ITEM_NAME01"]);
             var key = new Spliter((string)rows[0, "PK_DATA"]) { Separator = '|', Separatorb = '=', DecodeBase64 = true };
             key.Split();

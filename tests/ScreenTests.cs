@@ -105,6 +105,12 @@ namespace UID02807B.Tests
             Assert.Equal("ADDNEW|WC1|2026-12-20", Box(page, "ZZVIEW_STATUS_CODE") + "|" + Box(page, "Txt_MORDTLM_CTR_CODE") + "|" + Box(page, "Txt_MORDTLM_MO_REQ_DATE"));
             Assert.Equal("0", TestDb.Scalar(db, "SELECT COUNT(*) FROM MORDTLM"));
 
+            TestDb.Exec(db, "CREATE TRIGGER Refuse BEFORE INSERT ON MORDTLM BEGIN SELECT RAISE(ABORT, 'lines are closed'); END");
+            page = Post("DEMO", "SAVE", "VIEW", "ADDNEW", Line.Concat(new[] { "Txt_MORDTLM_MO_REQ_QTY=2.5" }).ToArray());
+            Assert.Contains("lines are closed", Messages(page));
+            Assert.Equal("ADDNEW", Box(page, "ZZVIEW_STATUS_CODE"));
+            TestDb.Exec(db, "DROP TRIGGER Refuse");
+
             page = Post("DEMO", "SAVE", "VIEW", "ADDNEW", Line.Concat(new[] { "Txt_MORDTLM_MO_REQ_QTY=2.5" }).ToArray());
             Assert.Equal("", Messages(page));
             Assert.Equal("VIEW|00000001|1|Nut", Box(page, "ZZVIEW_STATUS_CODE") + "|" + Box(page, "Txt_MORDTLM_MO_DT") + "|" + Box(page, "Txt_MORDTLM_SERIAL_NO") + "|" + Box(page, "Txt_VARIABLE_ITEM_NAME01"));
