@@ -325,7 +325,6 @@ namespace Ixlelin.UserPanel
         {
             _UID02807BV.OnInit(objHttpContext);
             DbName = _UID02807BV.DbName;
-            DbName = _UID02807BV.DbName;
             ZZEventArgs = _UID02807BV.ZZEventArgs;
             ZZVIEW_STATUS_CODE = _UID02807BV.ZZVIEW_STATUS_CODE;
             _UID02807BM.ZZLOGON_ID = _UID02807BV.ZZLOGON_ID;
