@@ -58,11 +58,11 @@ namespace Ixlelin.UserPanel
                         string cLookup_Column = "";
                         // The list starts with ";", so the value passed on is
                         // ";MORDTLM.MO_NO;MORDTLM.MO_DT;..." with an empty first entry.
-                        cLookup_Column = cLookup_Column + ";" + "MORDTLM.MO_NO";
-                        cLookup_Column = cLookup_Column + ";" + "MORDTLM.MO_DT";
-                        cLookup_Column = cLookup_Column + ";" + "MORDTLM.CTR_CODE";
-                        cLookup_Column = cLookup_Column + ";" + "MORDTLM.ITEM_NO";
-                        cLookup_Column = cLookup_Column + ";" + "MORDTLM.MO_DT_RMKS";
+                        cLookup_Column += ";MORDTLM.MO_NO";
+                        cLookup_Column += ";MORDTLM.MO_DT";
+                        cLookup_Column += ";MORDTLM.CTR_CODE";
+                        cLookup_Column += ";MORDTLM.ITEM_NO";
+                        cLookup_Column += ";MORDTLM.MO_DT_RMKS";
                         _XEventArgs.Data["LOOKUP_DATA"] = _UID02807BV.ZZLookup;
                         _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = cLookup_Column;
                         _UID02807BV.ZZPanels["UID02807B", "lookup"] = _UID02807BV.ZZLookup;
