@@ -1067,7 +1067,7 @@ namespace Ixlelin.UserPanel
         /// <summary>
         /// Returns the entity unchanged for any user-defined action.
         /// </summary>
-        public UID02807BE UserDefine(XEventArgs cMethod, UID02807BE _Entity)
+        public UID02807BE UserDefine(XEventArgs objEventArgs, UID02807BE _Entity)
         {
             return _Entity;
         }
