@@ -48,7 +48,7 @@ namespace Ixlelin.UserPanel
 		private WebHideBox objDATA_VFS_UXDIR_CODE = new WebHideBox();
 		private WebCaption objMORDTLM_XUID_CODE = new WebCaption();
 		private List<AComponent> _ZZCDFElect = new List<AComponent>();
-		public List<Dot.StreamObject.LogisticException> Exceptions = new List<Dot.StreamObject.LogisticException>();
+		public List<LogisticException> Exceptions = new List<LogisticException>();
     	private string _ATVT_CODE = "";
     	private string UID_CODE = "UID02807B";
  		private string _DbName="";
