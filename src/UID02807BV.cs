@@ -47,7 +47,7 @@ namespace Ixlelin.UserPanel
 		private WebCaption objMORDTLM_USTAGE_CODE = new WebCaption();
 		private WebHideBox objDATA_VFS_UXDIR_CODE = new WebHideBox();
 		private WebCaption objMORDTLM_XUID_CODE = new WebCaption();
-		private List<AComponent> _ZZCDFElect = new List<AComponent>();
+		private List<AComponent> _ZZCDFComponents = new List<AComponent>();
 		public List<LogisticException> Exceptions = new List<LogisticException>();
     	private string _ATVT_CODE = "";
     	private string UID_CODE = "UID02807B";
@@ -508,7 +508,7 @@ namespace Ixlelin.UserPanel
 				    myComponent.NEW_LINE = true;
                     myComponent.NEW_CELL = true;
 				    myComponent.LINE_REVEAL = false;
-                    _ZZCDFElect.Add(myComponent);
+                    _ZZCDFComponents.Add(myComponent);
 				    this.oXForm.AddObject(myComponent);
 					
 			}			
